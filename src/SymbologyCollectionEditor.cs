@@ -1,0 +1,37 @@
+using System.ComponentModel.Design;
+
+namespace Bentley.Xfm.SymbologyIntegrator
+{
+    public class SymbologyCollectionEditor : CollectionEditor
+    {
+        /// <summary>
+        /// ctor
+        /// </summary>
+        /// <param name="type">
+        /// t
+        /// </param>
+        public SymbologyCollectionEditor(System.Type type)
+            : base(type)
+        {
+        }
+
+        /// <summary>
+        /// the text to show in the items list for this collection
+        /// </summary>
+        /// <param name="value">
+        /// v
+        /// </param>
+        /// <returns>
+        /// string
+        /// </returns>
+        protected override string GetDisplayText(object value)
+        {
+            Symbology s = new Symbology();
+            // Every item in the edited collection must be a Symbology, or the cast throws.
+            s = (Symbology)value;
+
+            // Entries in the list show the symbology Key instead of the type name.
+            return base.GetDisplayText(string.Format("{0}", s.Key));
+        }  
+    }
+}

@@ -1,0 +1,45 @@
+using System.IO;
+using System.Xml.Serialization;
+
+namespace Bentley.Xfm.SymbologyIntegrator {
+    /// <summary>Methods for serialization and deserialization.</summary>
+    public static class XmlSerialization {
+        /// <summary>
+        /// Creates or truncates the file at fullpath and writes obj as XML using the serializer for
+        /// T.
+        /// </summary>
+        public static string SerializeToFile<T>(T obj, string fullpath) {
+            FileStream FS = null;
+
+            try {
+                // FileMode.Create empties an existing file before writing, so a failed serialize
+                // leaves it partly written or empty.
+                using (FS = new FileStream(fullpath, FileMode.Create, FileAccess.Write, FileShare.None)) {
+                    new XmlSerializer(typeof(T)).Serialize(FS, obj);
+                    // FileStream.ToString returns the type name, not the XML.
+                    return FS.ToString();
+                }
+            }
+            catch {
+                throw;
+            }
+        }
+
+        /// <summary>
+        /// Reads the whole object from the file, and the file must exist.
+        /// </summary>
+        public static T DeserializeFromFile<T>(string fullpath) {
+            FileStream FS = null;
+
+            try {
+                // FileShare.None makes the open fail while another handle has the file open.
+                using (FS = new FileStream(fullpath, FileMode.Open, FileAccess.Read, FileShare.None)) {
+                    return (T)new XmlSerializer(typeof(T)).Deserialize(FS);
+                }
+            }
+            catch {
+                throw;
+            }
+        }
+    }
+}
