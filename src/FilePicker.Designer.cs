@@ -28,6 +28,7 @@ namespace Bentley.Xfm.SymbologyIntegrator
             // 
             // txtFile 
             // 
+            txtFile.AllowDrop = true;
             txtFile.Anchor = ((AnchorStyles)((((AnchorStyles.Top | AnchorStyles.Bottom) | AnchorStyles.Left) | AnchorStyles.Right)));
             txtFile.Location = new Point(3, 3);
             txtFile.Name = "txtFile";

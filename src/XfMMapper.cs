@@ -397,7 +397,7 @@ namespace Bentley.Xfm.SymbologyIntegrator
                         conditionExpression += " ";
                     }
 
-                    if (item.Type == TypeEnum.Compare)
+                    if (item.Type == Criteria.CriteriaType.Compare)
                         conditionExpression += string.Format("COMPARE(\"[{0}:{1}]\",\"{2}\",\"\")", prefix, item.Property, item.ValuesString);
                     else
                         conditionExpression += string.Format("{0}:{1}{2}{3}", prefix, item.Property, item.Operand, item.ValuesString);
