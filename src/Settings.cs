@@ -206,6 +206,7 @@ namespace Bentley.Xfm.SymbologyIntegrator {
         [Browsable(true)]
         [Bindable(true)]
         [XmlArray(ElementName = "RequiredFields"), XmlArrayItem(ElementName = "Field", Type = typeof(string))]
+        [Editor("System.Windows.Forms.Design.StringCollectionEditor, System.Design, Version=4.0.0.0, Culture=neutral, PublicKeyToken=b03f5f7f11d50a3a", typeof(System.Drawing.Design.UITypeEditor))]
         public List<string> RequiredFields {
             // With no setter, XmlSerializer adds the loaded items to this list instead of
             // replacing it, and callers can change the contents but not swap the list.
