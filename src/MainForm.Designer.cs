@@ -159,6 +159,7 @@ namespace Bentley.Xfm.SymbologyIntegrator
             btnMap.Size = new Size(100, 26);
             btnMap.Text = "Map";
             btnMap.UseVisualStyleBackColor = true;
+            btnMap.Click += BtnMapClick;
             // 
             // grpTranslation
             // 

@@ -1,4 +1,6 @@
 using System;
+using System.ComponentModel;
+using System.Diagnostics;
 using System.IO;
 using System.Windows.Forms;
 
@@ -32,6 +34,64 @@ namespace Bentley.Xfm.SymbologyIntegrator
         private bool Ask(string question)
         {
             return MessageBox.Show(this, question, Text, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes;
+        }
+
+        /// <summary> With WarnOnOverwrite set, a file that exists is replaced only on Yes </summary>
+        private bool ConfirmOverwrite(string file)
+        {
+            return !settings.WarnOnOverwrite || !File.Exists(file) || Ask(string.Format("'{0}' exists. Overwrite it?", file));
+        }
+
+        /// <summary> Checks the mapping's input files and runs XfmMapper with the picker texts </summary>
+        private void BtnMapClick(object sender, EventArgs e)
+        {
+            if (!fpInputXfm.FileExists || !fpMapping.FileExists)
+            {
+                lblStatus.Text = "The input XFM project or the mapping workbook does not exist.";
+                return;
+            }
+
+            settings.LastInputXfmFile = fpInputXfm.Text;
+            settings.LastMappingFile = fpMapping.Text;
+            settings.LastOutputXfmFile = fpOutputXfm.Text;
+            settings.LastDynamicFeatureScoringFile = fpScoring.Text;
+            if (!ConfirmOverwrite(settings.LastOutputXfmFile) || !ConfirmOverwrite(settings.LastDynamicFeatureScoringFile))
+            {
+                return;
+            }
+
+            XfmMapper mapper = new XfmMapper(settings.LastInputXfmFile, settings.LastOutputXfmFile, settings.LastMappingFile, settings);
+            Run(mapper.Process, mapper, settings.LastOutputXfmFile);
+        }
+
+        /// <summary> Runs the job on a background worker; the run buttons stay disabled until it completes </summary>
+        private void Run(DoWorkEventHandler job, SimpleStringBuilderLog log, string outputFile)
+        {
+            btnMap.Enabled = btnTranslate.Enabled = false;
+            lblStatus.Text = "Running...";
+            propertyGrid.Refresh();
+
+            BackgroundWorker worker = new BackgroundWorker();
+            worker.DoWork += job;
+            worker.RunWorkerCompleted += (sender, e) => RunCompleted(e, log, outputFile);
+            worker.RunWorkerAsync();
+        }
+
+        /// <summary> Shows the outcome in the window and writes the log file beside the output file </summary>
+        private void RunCompleted(RunWorkerCompletedEventArgs e, SimpleStringBuilderLog log, string outputFile)
+        {
+            lblStatus.Text = e.Error == null ? "Done." : e.Error.Message;
+            btnMap.Enabled = btnTranslate.Enabled = true;
+
+            if (!settings.SuppressLogFile)
+            {
+                string logFile = Path.ChangeExtension(outputFile, ".log");
+                File.WriteAllText(logFile, log.Log.ToString());
+                if (settings.AskToOpenLogFile && Ask(string.Format("Open the log file '{0}'?", logFile)))
+                {
+                    Process.Start(logFile);
+                }
+            }
         }
 
         private void MnuExitClick(object sender, EventArgs e)
