@@ -211,6 +211,7 @@ namespace Bentley.Xfm.SymbologyIntegrator
             btnTranslate.Size = new Size(100, 26);
             btnTranslate.Text = "Translate";
             btnTranslate.UseVisualStyleBackColor = true;
+            btnTranslate.Click += BtnTranslateClick;
             // 
             // propertyGrid
             // 

@@ -64,6 +64,26 @@ namespace Bentley.Xfm.SymbologyIntegrator
             Run(mapper.Process, mapper, settings.LastOutputXfmFile);
         }
 
+        /// <summary> Checks the workspace file and runs XfmTranslation with the picker texts </summary>
+        private void BtnTranslateClick(object sender, EventArgs e)
+        {
+            if (!fpImport.FileExists)
+            {
+                lblStatus.Text = "The workspace XML file does not exist.";
+                return;
+            }
+
+            settings.LastImportFile = fpImport.Text;
+            settings.LastExportFile = fpExport.Text;
+            if (!ConfirmOverwrite(settings.LastExportFile))
+            {
+                return;
+            }
+
+            XfmTranslation translation = new XfmTranslation(settings.LastImportFile, settings.LastExportFile, settings);
+            Run(translation.Process, translation, settings.LastExportFile);
+        }
+
         /// <summary> Runs the job on a background worker; the run buttons stay disabled until it completes </summary>
         private void Run(DoWorkEventHandler job, SimpleStringBuilderLog log, string outputFile)
         {

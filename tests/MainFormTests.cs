@@ -37,13 +37,19 @@ namespace Bentley.Xfm.SymbologyIntegrator.Tests
         }
 
         [Fact]
-        public void ExitAsksWhileConfirmExitIsSetAndNoKeepsTheWindowOpen()
+        public void PromptsAskFirstAndNoKeepsTheWindowOpenAndTheFileUnchanged()
         {
-            XmlSerialization.SerializeToFile(new Settings(), MainForm.SettingsFile);
+            string export = Path.GetTempFileName();
+            XmlSerialization.SerializeToFile(new Settings { LastImportFile = MainForm.SettingsFile, LastExportFile = export }, MainForm.SettingsFile);
 
             using (var form = new MainForm())
             {
                 form.Show();
+                Answer("No");
+                Find<Button>(form, "btnTranslate").PerformClick();
+                Assert.True(Find<Button>(form, "btnMap").Enabled);
+                Assert.Equal(0, new FileInfo(export).Length);
+
                 Answer("No");
                 ((ToolStripMenuItem)Find<MenuStrip>(form, "menuStrip").Items[0]).DropDownItems[0].PerformClick();
                 Assert.True(form.Visible);
@@ -53,6 +59,7 @@ namespace Bentley.Xfm.SymbologyIntegrator.Tests
                 Assert.False(form.Visible);
             }
             File.Delete(MainForm.SettingsFile);
+            File.Delete(export);
         }
 
         [Fact]
