@@ -16,8 +16,8 @@ namespace Bentley.Xfm.SymbologyIntegrator
         public string ValuesString { get; private set; }
 
         /// <summary>
-        /// A null or empty string leaves Type, Operand, Property and ValuesString at their
-        /// defaults.
+        /// A null or empty string, or one without an operator, leaves Type, Operand, Property and
+        /// ValuesString at their defaults.
         /// </summary>
         public Criteria(string criteria)
         {
@@ -55,6 +55,11 @@ namespace Bentley.Xfm.SymbologyIntegrator
                 {
                     Type = Criteria.CriteriaType.Compare;
                     Operand = "=";
+                }
+
+                if (Operand == null)
+                {
+                    return;
                 }
 
                 // The text before the operator is the property and the text after it is the value.

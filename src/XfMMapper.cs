@@ -392,22 +392,18 @@ namespace Bentley.Xfm.SymbologyIntegrator
                     criteriaName = criteriaName + "_" + item.Property;
 
                     //prefix is for either Feature or Feature _Collection
+                    // Operator i sits between criterion i and criterion i + 1, so a criterion joins
+                    // the one before it with the operator just before it. Operators next to an
+                    // unresolved property are dropped, and none is left at either end.
                     if (!string.IsNullOrEmpty(conditionExpression))
                     {
-                        conditionExpression += " ";
+                        conditionExpression += string.Format(" {0} ", criteriaExpression.Operators[operatorIndex - 1]);
                     }
 
                     if (item.Type == Criteria.CriteriaType.Compare)
                         conditionExpression += string.Format("COMPARE(\"[{0}:{1}]\",\"{2}\",\"\")", prefix, item.Property, item.ValuesString);
                     else
                         conditionExpression += string.Format("{0}:{1}{2}{3}", prefix, item.Property, item.Operand, item.ValuesString);
-
-                    // Operators sit between criteria, so operator i follows criterion i. The index
-                    // still advances for unresolved properties, which keeps the pairing aligned.
-                    if (operatorIndex < criteriaExpression.Operators.Count)
-                    {
-                        conditionExpression += string.Format(" {0}", criteriaExpression.Operators[operatorIndex]);
-                    }
 
                     #region Build Criteria Name
                     // An empty value set is named _ISNULL; for "Depth" on "Pipe" this gives
@@ -455,8 +451,12 @@ namespace Bentley.Xfm.SymbologyIntegrator
                 operatorIndex++;
             }
 
-            // Returned even when no property resolved, which gives an empty expression and
-            // possibly an empty name.
+            // No criteria when no property resolved, so none is added or referenced.
+            if (string.IsNullOrEmpty(conditionExpression))
+            {
+                return null;
+            }
+
             XElement criteriaElement = new XElement("criteria", conditionExpression);
             criteriaElement.Add(new XAttribute("name", criteriaName));
 

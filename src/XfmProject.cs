@@ -64,8 +64,9 @@ namespace Bentley.Xfm.SymbologyIntegrator
         }
 
         /// <summary>
-        /// Name, type and property name are all compared ignoring case. The feature must have a
-        /// Properties element, and every property in it must have a name attribute.
+        /// Name, type and property name are all compared ignoring case; a null property name is
+        /// never found. The feature must have a Properties element, and every property in it must
+        /// have a name attribute.
         /// </summary>
         public bool IsPropertyInXfm(string featureName, string featureType, string propertyName)
         {
@@ -77,7 +78,7 @@ namespace Bentley.Xfm.SymbologyIntegrator
                 IEnumerable<XElement> featureProperties = featureElement.Element("Properties").Elements();
                 foreach (XElement featureProperty in featureProperties)
                 {
-                    if (featureProperty.Attribute("name").Value.ToString().ToLower() == propertyName.ToLower())
+                    if (featureProperty.Attribute("name").Value.ToString().ToLower() == propertyName?.ToLower())
                     {
                         exists = true;
                         break;

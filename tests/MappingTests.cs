@@ -47,13 +47,14 @@ namespace Bentley.Xfm.SymbologyIntegrator.Tests
 
             XDocument project = XDocument.Load(Path.Combine(dir, "out.xfm"));
             const string pipeCriteria = "Pipe_Collection_Material_Steel_Size_GTEQ_10";
-            Assert.Equal("Color@" + pipeCriteria + "=3 Color=1 Weight@" + pipeCriteria + "=2 Weight=1 Style=5", SymbologyOf(project, "Pipe"));
+            // "Size<5 && Depth=1" keeps no operator for the missing Depth, and a bare "Size" makes no criteria.
+            Assert.Equal("Color@" + pipeCriteria + "=3 Color@Pipe_Size_LT_5=7 Color=1 Weight@" + pipeCriteria + "=2 Weight=8 Weight=1 Style=5", SymbologyOf(project, "Pipe"));
             Assert.Equal("Color@" + pipeCriteria + "=4 Color=5 Font=9", SymbologyOf(project, "PipeText"));
             Assert.Equal("Color@" + pipeCriteria + "=4 Color=5", SymbologyOf(project, "PipeTextLeader"));
             Assert.Equal("Color@ValveBig=6 Cell=Gate", SymbologyOf(project, "Valve"));
             Assert.Equal("Color=0", SymbologyOf(project, "Hydrant"));
             Assert.Equal(
-                new[] { pipeCriteria + ": COMPARE(\"[Pipe_Collection:Material]\",\"Steel\",\"\") && Pipe:Size>=10", "ValveBig: Size > 4" },
+                new[] { pipeCriteria + ": COMPARE(\"[Pipe_Collection:Material]\",\"Steel\",\"\") && Pipe:Size>=10", "Pipe_Size_LT_5: Pipe:Size<5", "ValveBig: Size > 4" },
                 project.Descendants("Criterias").Elements("criteria").Select(c => c.Attribute("name").Value + ": " + c.Value));
 
             XElement rules = XDocument.Load(settings.LastDynamicFeatureScoringFile).Root;
