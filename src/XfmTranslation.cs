@@ -61,13 +61,14 @@ namespace Bentley.Xfm.SymbologyIntegrator
             {
                 // add transform
                 XmlReader readerIn = GetInputXmlReader(this.inputFile);
-                TextWriter textWriter = GetOuputTextWriter(methodsOuputFile);
+                TextWriter textWriter;
                 
                 // Both pass-one handles are disposed before pass two opens the .tmp file for
-                // reading.
+                // reading. Each writer is opened inside its reader's using block, so the reader is
+                // closed when the writer cannot be opened.
                 using (readerIn)
                 {
-                    using (textWriter)
+                    using (textWriter = GetOuputTextWriter(methodsOuputFile))
                     {
                         ApplyTransform(readerIn, textWriter, this.settings.EsriTransform);
                     }
@@ -78,11 +79,10 @@ namespace Bentley.Xfm.SymbologyIntegrator
                 if (File.Exists(this.settings.PlaceMethodsTransform))
                 {
                     readerIn = GetInputXmlReader(methodsOuputFile);
-                    textWriter = GetOuputTextWriter(this.outputFile);
 
                     using (readerIn)
                     {
-                        using (textWriter)
+                        using (textWriter = GetOuputTextWriter(this.outputFile))
                         {
                             ApplyTransform(readerIn, textWriter, this.settings.PlaceMethodsTransform);
                         }
