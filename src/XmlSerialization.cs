@@ -16,9 +16,9 @@ namespace Bentley.Xfm.SymbologyIntegrator {
                 // leaves it partly written or empty.
                 using (FS = new FileStream(fullpath, FileMode.Create, FileAccess.Write, FileShare.None)) {
                     new XmlSerializer(typeof(T)).Serialize(FS, obj);
-                    // FileStream.ToString returns the type name, not the XML.
-                    return FS.ToString();
                 }
+                // The XML as written, read back once the file is closed.
+                return File.ReadAllText(fullpath);
             }
             catch {
                 throw;
