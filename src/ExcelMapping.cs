@@ -42,9 +42,14 @@ namespace Bentley.Xfm.SymbologyIntegrator
                     FeatureTable = result.Tables[settings.WorksheetName.ToLower()];
 
                     // find header row, starts on the base field
-                    while (FeatureTable.Rows[0][0].ToString().ToLower() != settings.BaseField.ToLower())
+                    while (FeatureTable.Rows.Count > 0 && FeatureTable.Rows[0][0].ToString().ToLower() != settings.BaseField.ToLower())
                     {
                         FeatureTable.Rows[0].Delete();
+                    }
+
+                    if (FeatureTable.Rows.Count == 0)
+                    {
+                        throw new Exception(string.Format("Base field '{0}' not found in mapping worksheet '{1}'", settings.BaseField, settings.WorksheetName));
                     }
                                         
                     // rename columns for easier access
