@@ -17,11 +17,11 @@ namespace Bentley.Xfm.SymbologyIntegrator
             // The capture group makes Regex.Split keep the && and || delimiters. For example, "A=1
             // && B<2" gives "A=1 ", "&&", " B<2".
             string pattern = @"(&&|\|\|)";
-            string[] blocks = System.Text.RegularExpressions.Regex.Split(criteriaExpression, pattern);
+            string[] blocks = Regex.Split(criteriaExpression, pattern);
 
             for (int i = 0; i <= blocks.GetUpperBound(0); i++)
             {
-                string objectString = blocks[i].ToString().Trim();
+                string objectString = blocks[i].Trim();
                 if (objectString.Equals("&&") || objectString.Equals("||"))
                 {
                     Operators.Add(objectString);

@@ -26,9 +26,8 @@ namespace Bentley.Xfm.SymbologyIntegrator
         /// </returns>
         protected override string GetDisplayText(object value)
         {
-            Symbology s = new Symbology();
             // Every item in the edited collection must be a Symbology, or the cast throws.
-            s = (Symbology)value;
+            Symbology s = (Symbology)value;
 
             // Entries in the list show the symbology Key instead of the type name.
             return base.GetDisplayText(string.Format("{0}", s.Key));

@@ -65,8 +65,8 @@ namespace Bentley.Xfm.SymbologyIntegrator
             IEnumerable<XElement> elements = xfmProject.FeatureElements;
             foreach (XElement element in elements)
             {
-                string featureName = element.Attribute("name").Value.ToString();
-                string featureType = element.Attribute("type").Value.ToString();
+                string featureName = element.Attribute("name").Value;
+                string featureType = element.Attribute("type").Value;
                 string symInfo = string.Empty;
                 if (element.Element("Symbology") != null)
                 {
@@ -127,8 +127,8 @@ namespace Bentley.Xfm.SymbologyIntegrator
             IEnumerable<XElement> elements = xfmProject.FeatureElements;
             foreach (XElement element in elements)
             {
-                string featureName = element.Attribute("name").Value.ToString();
-                string featureType = element.Attribute("type").Value.ToString();
+                string featureName = element.Attribute("name").Value;
+                string featureType = element.Attribute("type").Value;
 
                 // Case-insensitive substring test: "Pipe_collection" and "X_COLLECTIONS" are both
                 // skipped.
@@ -147,7 +147,7 @@ namespace Bentley.Xfm.SymbologyIntegrator
                             XElement symbologyElement = new XElement(element.Element("Symbology"));
                             symbologyElement = GetSymbologyElement(symbologyElement, symbologyInfo, featureName, featureType, settings.FeatureSymbologyPrefix);
 
-                            element.Element("Symbology").ReplaceNodes(symbologyElement.Elements().Select(nodes => nodes));
+                            element.Element("Symbology").ReplaceNodes(symbologyElement.Elements());
                         }
 
                         #region Text Feature
@@ -157,7 +157,7 @@ namespace Bentley.Xfm.SymbologyIntegrator
                         string textFeatureName = featureName + "Text";
 
                         XElement textFeatureElement = element.Element("feature");
-                        if (textFeatureElement != null && textFeatureElement.Attribute("name").Value.ToString().ToLower() == textFeatureName.ToLower())
+                        if (textFeatureElement != null && textFeatureElement.Attribute("name").Value.ToLower() == textFeatureName.ToLower())
                         {
                             XElement symbologyElement = new XElement(textFeatureElement.Element("Symbology"));
                             // Here the whole Symbology element is removed and re-added, so it
@@ -171,7 +171,7 @@ namespace Bentley.Xfm.SymbologyIntegrator
 
                             string textLeaderFeatureName = featureName + "TextLeader";
                             XElement textLeaderFeatureElement = textFeatureElement.Element("feature");
-                            if (textLeaderFeatureElement != null && textLeaderFeatureElement.Attribute("name").Value.ToString().ToLower() == textLeaderFeatureName.ToLower())
+                            if (textLeaderFeatureElement != null && textLeaderFeatureElement.Attribute("name").Value.ToLower() == textLeaderFeatureName.ToLower())
                             {
                                 symbologyElement = new XElement(textLeaderFeatureElement.Element("Symbology"));
                                 textLeaderFeatureElement.Element("Symbology").Remove();
@@ -280,9 +280,9 @@ namespace Bentley.Xfm.SymbologyIntegrator
                 {
                     // Spreadsheet columns are named prefix plus symbology tag, for example a
                     // "Color" tag with prefix "Sym_" reads column "Sym_Color".
-                    if (excelMapping.IsFieldDefined(symbologyType.ToString() + symbologyName))
+                    if (excelMapping.IsFieldDefined(symbologyType + symbologyName))
                     {
-                        string symbologyValue = ExcelMapping.GetFieldStringValue(symbologyRow, symbologyType.ToString() + symbologyName);
+                        string symbologyValue = ExcelMapping.GetFieldStringValue(symbologyRow, symbologyType + symbologyName);
 
                         if (!string.IsNullOrEmpty(symbologyValue))
                         {
@@ -303,7 +303,7 @@ namespace Bentley.Xfm.SymbologyIntegrator
                                 {
                                     // Only the name is referenced here; the criteria element
                                     // itself is added to the project later in MapSymbology.
-                                    cloneSymbologyElement.SetAttributeValue("useCriteria", criteriaElement.Attribute("name").Value.ToString());
+                                    cloneSymbologyElement.SetAttributeValue("useCriteria", criteriaElement.Attribute("name").Value);
                                 }
 
                                 // Add the cloned XElement to the New symbology element.
@@ -315,7 +315,7 @@ namespace Bentley.Xfm.SymbologyIntegrator
 
                                 if (criteriaElement != null)
                                 {
-                                    cloneSymbologyElement.SetAttributeValue("useCriteria", criteriaElement.Attribute("name").Value.ToString());
+                                    cloneSymbologyElement.SetAttributeValue("useCriteria", criteriaElement.Attribute("name").Value);
                                 }
 
                                 symbologyElement.Add(cloneSymbologyElement);
@@ -473,8 +473,8 @@ namespace Bentley.Xfm.SymbologyIntegrator
             IEnumerable<XElement> elements = xfmProject.FeatureElements;
             foreach (XElement element in elements)
             {
-                string featureName = element.Attribute("name").Value.ToString();
-                string featureType = element.Attribute("type").Value.ToString();
+                string featureName = element.Attribute("name").Value;
+                string featureType = element.Attribute("type").Value;
 
                 if (excelMapping.IsFeatureInMapping(featureName, featureType))
                 {

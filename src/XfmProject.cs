@@ -78,7 +78,7 @@ namespace Bentley.Xfm.SymbologyIntegrator
                 IEnumerable<XElement> featureProperties = featureElement.Element("Properties").Elements();
                 foreach (XElement featureProperty in featureProperties)
                 {
-                    if (featureProperty.Attribute("name").Value.ToString().ToLower() == propertyName?.ToLower())
+                    if (featureProperty.Attribute("name").Value.ToLower() == propertyName?.ToLower())
                     {
                         exists = true;
                         break;
@@ -98,8 +98,8 @@ namespace Bentley.Xfm.SymbologyIntegrator
             {
                 // The first feature in document order wins when names collide, including nested
                 // ones.
-                if (element.Attribute("name").Value.ToString().ToLower() == featureName.ToLower()
-                    && element.Attribute("type").Value.ToString().ToLower() == featureType.ToLower())
+                if (element.Attribute("name").Value.ToLower() == featureName.ToLower()
+                    && element.Attribute("type").Value.ToLower() == featureType.ToLower())
                 {
                     featureElement = element;
                     break;

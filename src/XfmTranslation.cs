@@ -121,8 +121,7 @@ namespace Bentley.Xfm.SymbologyIntegrator
         /// </returns>
         private static XmlReader GetInputXmlReader(string fileName)
         {
-            XmlReader readerIn = XmlReader.Create(fileName);
-            return readerIn;
+            return XmlReader.Create(fileName);
         } 
 
         /// <summary>
@@ -136,8 +135,7 @@ namespace Bentley.Xfm.SymbologyIntegrator
         /// </returns>
         private static TextWriter GetOuputTextWriter(string fileName) 
         {
-            TextWriter writer = new StreamWriter(fileName);
-            return writer;
+            return new StreamWriter(fileName);
         }
 
         /// <summary>

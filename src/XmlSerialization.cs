@@ -9,36 +9,22 @@ namespace Bentley.Xfm.SymbologyIntegrator {
         /// T.
         /// </summary>
         public static string SerializeToFile<T>(T obj, string fullpath) {
-            FileStream FS = null;
-
-            try {
-                // FileMode.Create empties an existing file before writing, so a failed serialize
-                // leaves it partly written or empty.
-                using (FS = new FileStream(fullpath, FileMode.Create, FileAccess.Write, FileShare.None)) {
-                    new XmlSerializer(typeof(T)).Serialize(FS, obj);
-                }
-                // The XML as written, read back once the file is closed.
-                return File.ReadAllText(fullpath);
+            // FileMode.Create empties an existing file before writing, so a failed serialize
+            // leaves it partly written or empty.
+            using (FileStream stream = new FileStream(fullpath, FileMode.Create, FileAccess.Write, FileShare.None)) {
+                new XmlSerializer(typeof(T)).Serialize(stream, obj);
             }
-            catch {
-                throw;
-            }
+            // The XML as written, read back once the file is closed.
+            return File.ReadAllText(fullpath);
         }
 
         /// <summary>
         /// Reads the whole object from the file, and the file must exist.
         /// </summary>
         public static T DeserializeFromFile<T>(string fullpath) {
-            FileStream FS = null;
-
-            try {
-                // FileShare.None makes the open fail while another handle has the file open.
-                using (FS = new FileStream(fullpath, FileMode.Open, FileAccess.Read, FileShare.None)) {
-                    return (T)new XmlSerializer(typeof(T)).Deserialize(FS);
-                }
-            }
-            catch {
-                throw;
+            // FileShare.None makes the open fail while another handle has the file open.
+            using (FileStream stream = new FileStream(fullpath, FileMode.Open, FileAccess.Read, FileShare.None)) {
+                return (T)new XmlSerializer(typeof(T)).Deserialize(stream);
             }
         }
     }
