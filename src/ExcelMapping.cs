@@ -76,8 +76,8 @@ namespace Bentley.Xfm.SymbologyIntegrator
                     {
                         // This key must match IsFeatureInMapping. For example, "Pipe" and "Line"
                         // give "pipe:line". It throws if the header lacks either column.
-                        string h = row["Feature Name"].ToString().ToLower() + ":" + row["Feature Type"].ToString().ToLower();
-                        FeatureHash.Add(h);
+                        string featureKey = row["Feature Name"].ToString().ToLower() + ":" + row["Feature Type"].ToString().ToLower();
+                        FeatureHash.Add(featureKey);
                     }
 
                     // check to see if field reqirements are met

@@ -271,10 +271,10 @@ namespace Bentley.Xfm.SymbologyIntegrator
 
             #endregion
 
-            foreach (XElement _symbologyElement in tempSymbologyElement.Elements())
+            foreach (XElement symbologyChild in tempSymbologyElement.Elements())
             {
                 XElement defaultXElement = null;
-                string symbologyName = _symbologyElement.Name.ToString();
+                string symbologyName = symbologyChild.Name.ToString();
 
                 foreach (DataRow symbologyRow in symbologyInfo)
                 {
@@ -292,7 +292,7 @@ namespace Bentley.Xfm.SymbologyIntegrator
                             string criteriaExpression = ExcelMapping.GetFieldStringValue(symbologyRow, "Feature Criteria Expression");
 
                             //Create a copy of the Xml element.
-                            var cloneSymbologyElement = new XElement(_symbologyElement);
+                            var cloneSymbologyElement = new XElement(symbologyChild);
 
                             cloneSymbologyElement.Value = symbologyValue;
 
@@ -327,9 +327,9 @@ namespace Bentley.Xfm.SymbologyIntegrator
                             }
                         }
                     }
-                    else if (!symbologyElement.Elements(_symbologyElement.Name).Any())
+                    else if (!symbologyElement.Elements(symbologyChild.Name).Any())
                     {
-                        symbologyElement.Add(new XElement(_symbologyElement));
+                        symbologyElement.Add(new XElement(symbologyChild));
                         continue;
                     }
                 }

@@ -36,17 +36,17 @@ namespace Bentley.Xfm.SymbologyIntegrator
         /// </summary>
         public static XfmProject Load(string xmlFile)
         {
-            XfmProject xmlSchema = null;
+            XfmProject project = null;
 
             if (File.Exists(xmlFile))
             {
-                xmlSchema = new XfmProject();
-                xmlSchema.LogWriteLine(string.Format("Loading schema from {0}", xmlFile));
+                project = new XfmProject();
+                project.LogWriteLine(string.Format("Loading schema from {0}", xmlFile));
 
-                xmlSchema.Document = XDocument.Load(xmlFile);
+                project.Document = XDocument.Load(xmlFile);
             }
 
-            return xmlSchema;
+            return project;
         }
 
         public void SaveAs(string fileName)

@@ -55,7 +55,7 @@ namespace Bentley.Xfm.SymbologyIntegrator
 
             // This file holds the first pass's output. For example, "out.xfm" gives "out.xfm.tmp".
             // It is deleted only after success.
-            string methodsOuputFile = this.outputFile + ".tmp";
+            string methodsOutputFile = this.outputFile + ".tmp";
 
             try
             {
@@ -68,7 +68,7 @@ namespace Bentley.Xfm.SymbologyIntegrator
                 // closed when the writer cannot be opened.
                 using (readerIn)
                 {
-                    using (textWriter = GetOuputTextWriter(methodsOuputFile))
+                    using (textWriter = GetOutputTextWriter(methodsOutputFile))
                     {
                         ApplyTransform(readerIn, textWriter, this.settings.EsriTransform);
                     }
@@ -78,11 +78,11 @@ namespace Bentley.Xfm.SymbologyIntegrator
                 // first-pass result becomes the output, replacing any existing file.
                 if (File.Exists(this.settings.PlaceMethodsTransform))
                 {
-                    readerIn = GetInputXmlReader(methodsOuputFile);
+                    readerIn = GetInputXmlReader(methodsOutputFile);
 
                     using (readerIn)
                     {
-                        using (textWriter = GetOuputTextWriter(this.outputFile))
+                        using (textWriter = GetOutputTextWriter(this.outputFile))
                         {
                             ApplyTransform(readerIn, textWriter, this.settings.PlaceMethodsTransform);
                         }
@@ -90,10 +90,10 @@ namespace Bentley.Xfm.SymbologyIntegrator
                 }
                 else
                 {
-                    File.Copy(methodsOuputFile, this.outputFile, true);
+                    File.Copy(methodsOutputFile, this.outputFile, true);
                 }
 
-                File.Delete(methodsOuputFile);
+                File.Delete(methodsOutputFile);
 
                 LogWriteLine("Complete. ");
             }
@@ -133,7 +133,7 @@ namespace Bentley.Xfm.SymbologyIntegrator
         /// <returns>
         /// TextWriter
         /// </returns>
-        private static TextWriter GetOuputTextWriter(string fileName) 
+        private static TextWriter GetOutputTextWriter(string fileName) 
         {
             return new StreamWriter(fileName);
         }
