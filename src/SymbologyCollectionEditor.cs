@@ -8,7 +8,7 @@ namespace Bentley.Xfm.SymbologyIntegrator
         /// ctor
         /// </summary>
         /// <param name="type">
-        /// t
+        /// the type of the collection to edit
         /// </param>
         public SymbologyCollectionEditor(System.Type type)
             : base(type)
@@ -19,7 +19,7 @@ namespace Bentley.Xfm.SymbologyIntegrator
         /// the text to show in the items list for this collection
         /// </summary>
         /// <param name="value">
-        /// v
+        /// the Symbology item to show
         /// </param>
         /// <returns>
         /// string

@@ -24,13 +24,13 @@ namespace Bentley.Xfm.SymbologyIntegrator
         }
 
         /// <param name="importFile">
-        /// i
+        /// The workspace XML file to translate
         /// </param>
         /// <param name="exportFile">
-        /// e
+        /// The XFM file to write
         /// </param>
         /// <param name="settingsToUse">
-        /// s
+        /// The settings that name the transforms
         /// </param>
         public XfmTranslation(string importFile, string exportFile, Settings settingsToUse) : this()
         {           
@@ -128,7 +128,7 @@ namespace Bentley.Xfm.SymbologyIntegrator
         /// Get the TextWriter used during this xslt
         /// </summary>
         /// <param name="fileName">
-        /// f
+        /// output file location
         /// </param>
         /// <returns>
         /// TextWriter
