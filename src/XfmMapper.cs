@@ -379,8 +379,8 @@ namespace Bentley.Xfm.SymbologyIntegrator
                     prefix = featureName;
                 }
 
-                // The name takes the prefix of the first criterion; if that property is missing,
-                // the prefix stays empty and a later match does not reset it.
+                // The name takes the prefix of the first criterion whose property is found; while
+                // none is found, the prefix is empty and the name stays empty.
                 if (string.IsNullOrEmpty(criteriaName))
                 {
                     criteriaName = prefix;
