@@ -61,14 +61,13 @@ namespace Bentley.Xfm.SymbologyIntegrator
             {
                 // add transform
                 XmlReader readerIn = GetInputXmlReader(this.inputFile);
-                TextWriter textWriter;
                 
                 // Both pass-one handles are disposed before pass two opens the .tmp file for
                 // reading. Each writer is opened inside its reader's using block, so the reader is
                 // closed when the writer cannot be opened.
                 using (readerIn)
                 {
-                    using (textWriter = GetOutputTextWriter(methodsOutputFile))
+                    using (TextWriter textWriter = GetOutputTextWriter(methodsOutputFile))
                     {
                         ApplyTransform(readerIn, textWriter, this.settings.EsriTransform);
                     }
@@ -82,7 +81,7 @@ namespace Bentley.Xfm.SymbologyIntegrator
 
                     using (readerIn)
                     {
-                        using (textWriter = GetOutputTextWriter(this.outputFile))
+                        using (TextWriter textWriter = GetOutputTextWriter(this.outputFile))
                         {
                             ApplyTransform(readerIn, textWriter, this.settings.PlaceMethodsTransform);
                         }
